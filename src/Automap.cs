@@ -15,12 +15,13 @@ namespace ProfiBiznesWCF
     {
         public static void InitializeMap()
         {
-                AutoMapper.Mapper.CreateMap<CLZamowienie, ProfiBiznesWCF.Contracts.StanCenaZamowienie>()
+                AutoMapper.Mapper.Reset();
+                AutoMapper.Mapper.Initialize(cfg => cfg.CreateMap<CLZamowienie, ProfiBiznesWCF.Contracts.StanCenaZamowienie>()
                 .ForMember(dest => dest.Stan, opt => opt.MapFrom(src => src.StanLokalnyPH))
                 .ForMember(dest => dest.StawkaVat, opt => opt.MapFrom(src => src.Vat))
 
                 .ForMember(dest => dest.IloscZamowiona, opt => opt.MapFrom(src => src.IloscZamowionaPH))
-                ;
+                );
 
 
         }
