@@ -1,7 +1,6 @@
 // Stand-in for the maker's database layer (see README.md): the WS log, the error log and order confirmation.
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using SelroTro.MotoDB.Cls;
 using SelroTro.Ogolne;
