@@ -94,6 +94,8 @@ namespace ProfiBiznesWCF
                         break;
                     }
                 }
+                if (ip == string.Empty)
+                    ip = HttpContext.Current.Request.UserHostAddress;
             }
 
             if (ip != string.Empty)

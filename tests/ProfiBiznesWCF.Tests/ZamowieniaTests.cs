@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Web;
+using System.Web.Hosting;
 using Xunit;
 
 namespace ProfiBiznesWCF.Tests
@@ -84,6 +87,31 @@ namespace ProfiBiznesWCF.Tests
             Assert.False(nieaktywny.Autoryzacja);
             Assert.Null(nieaktywny.ListaStanCenaZam);
             Assert.False(usluga.PotwierdzZamowieniePB("F300", "5003", "zam-potw").Autoryzacja);
+        }
+
+        class KlientZAdresem : ProfiKlient
+        {
+            public string AdresKlienta() { return ZwrocAdresIP4(); }
+        }
+
+        class ZadanieIPv6 : SimpleWorkerRequest
+        {
+            public ZadanieIPv6() : base("ProfiKlient.svc", "", TextWriter.Null) { }
+            public override string GetRemoteAddress() { return "::1"; }
+        }
+
+        [Fact]
+        public void AdresKlientaIPv6_LogowanyJakoAdresKlienta()
+        {
+            HttpContext.Current = new HttpContext(new ZadanieIPv6());
+            try
+            {
+                Assert.Equal("::1", new KlientZAdresem().AdresKlienta());
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
         }
     }
 }
