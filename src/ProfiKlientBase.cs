@@ -30,8 +30,7 @@ namespace ProfiBiznesWCF
         protected void ZapiszPytanieWsLog(List<CLZamowienie> lista_zam, int kontr_id, string metoda, string nr_przekierowanego, string guid, string zrodlo)
         {
             SVLog log = new SVLog();
-            string ip = string.Empty;
-            ip = ZwrocAdresIP4();
+            string ip = ZwrocAdresIP4();
 
             log.ZapiszPytanieWsLog(lista_zam, "", "", metoda, kontr_id, ip, nr_przekierowanego, guid, "",zrodlo);
         }
@@ -39,8 +38,7 @@ namespace ProfiBiznesWCF
         protected void ZapiszPytanieWsLog(string pytanie, string odpowiedz, int kontr_id, string metoda, string nr_przekierowanego, string guid)
         {
             SVLog log = new SVLog();
-            string ip = string.Empty;
-            ip = ZwrocAdresIP4();
+            string ip = ZwrocAdresIP4();
             log.ZapiszPytanieWsLog(null, pytanie, odpowiedz, metoda, kontr_id, ip, nr_przekierowanego, guid,"");
         }
 
@@ -54,8 +52,7 @@ namespace ProfiBiznesWCF
         protected void ZapiszPytOdpWsLog(List<string> pytanie, List<string> odpowiedz, int kontr_id, string metoda, string nr_przekierowanego, string guid)
         {
             SVLog log = new SVLog();
-            string ip = string.Empty;
-            ip = ZwrocAdresIP4();
+            string ip = ZwrocAdresIP4();
             log.ZapiszPytOdpWsLog(pytanie, odpowiedz, metoda, kontr_id, ip, nr_przekierowanego, guid, "");
         }
         protected void ZapiszPytOdpWsLog(List<string> pytanie, List<string> odpowiedz, int kontr_id, string metoda, string nr_przekierowanego, string guid, string ip, string zrodlo)
