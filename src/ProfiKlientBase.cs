@@ -6,6 +6,7 @@ using ProfiBiznesWCF.Contracts;
 using SelroTro.MotoDB;
 using SelroTro.MotoDB.Cls;
 using System.Net;
+using System.Net.Sockets;
 using System.Configuration;
 using System.ServiceModel.Activation;
 using System.ServiceModel;
@@ -85,7 +86,7 @@ namespace ProfiBiznesWCF
             {
                 foreach (IPAddress i in Dns.GetHostAddresses(HttpContext.Current.Request.UserHostAddress))
                 {
-                    if (i.AddressFamily.ToString() == "InterNetwork")
+                    if (i.AddressFamily == AddressFamily.InterNetwork)
                     {
                         ip = i.ToString();
                         break;
@@ -100,7 +101,7 @@ namespace ProfiBiznesWCF
 
             foreach (IPAddress i in Dns.GetHostAddresses(Dns.GetHostName()))
             {
-                if (i.AddressFamily.ToString() == "InterNetwork")
+                if (i.AddressFamily == AddressFamily.InterNetwork)
                 {
                     ip = i.ToString();
                     break;
