@@ -63,7 +63,7 @@ namespace ProfiBiznesWCF
         
         private void PrzygotujListeStanCeny(List<CLZamowienie> lista_nr_motonet, DataRow dr_kontr)
         {            
-            SVCeny ceny = new SelroTro.MotoDB.SVCeny();
+            SVCeny ceny = new SVCeny();
             ceny.ZwrocCenyVatNew(lista_nr_motonet, dr_kontr);
 
             SVMagazyn magazyn = new SVMagazyn();
@@ -72,8 +72,7 @@ namespace ProfiBiznesWCF
 
         private StanCenaZamowienie[] ZapakujStanCena(List<CLZamowienie> lista_zam)
         {
-            var wynik = AutoMapper.Mapper.Map<CLZamowienie[], StanCenaZamowienie[]>(lista_zam.ToArray());
-            return wynik;
+            return AutoMapper.Mapper.Map<CLZamowienie[], StanCenaZamowienie[]>(lista_zam.ToArray());
         }
 
         #endregion StanCena
@@ -87,7 +86,6 @@ namespace ProfiBiznesWCF
 
         public StanCenaZamowienieOdpowiedz ZamowTowaryPB(string fiks, string nr_kontrahenta_motonet, List<string> lista_nr_motonet_ilosc)
         {
-            SVCeny ceny = new SVCeny();
             StanCenaZamowienieOdpowiedz anwser = new StanCenaZamowienieOdpowiedz();
             bool szczegol = false;
 
